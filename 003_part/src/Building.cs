@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// deathTime is set before base.Start copies it into timer, and speed is zeroed afterwards, so this
+/// weapon never moves.
+/// </summary>
+public class Building : Weapon {
+	
+	// Use this for initialization
+	public override void Start () {
+		// New death time
+		this.deathTime = 0.03f;
+		
+		// Super start
+		base.Start();
+		
+		// New speed
+		speed = 0.0f;
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+		// Super update
+		base.Update();
+	}
+	public override void OnCollisionEnter(Collision collision)
+	{
+		// Super collision
+		base.OnCollisionEnter(collision);
+		Debug.Log("col");
+	}
+}
