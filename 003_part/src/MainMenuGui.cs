@@ -52,7 +52,7 @@ public class MainMenuGui : MonoBehaviour
 			// Any Millennial Media banner is destroyed first so only one banner occupies the
 			// bottom edge.
 			MmediaAd.Instance().DestroyBannerAd();
-			AdMobAndroid.createBanner(AdMobAndroidAd.SmartBanner, AdMobAdPlacement.BottomCenter);
+			AdMobAndroid.createBanner(AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
 			AdMobAndroid.hideBanner(false);
 		}
 		else // 20 % mmedia
