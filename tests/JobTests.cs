@@ -167,7 +167,10 @@ public class JobTests
 		Engine.Frames(120);
 		Assert.True(soldier.animation.IsPlaying("run"));
 		Assert.True(Vector3.Distance(soldier.transform.position, mi24.transform.position) < Vector3.Distance(start, mi24.transform.position) - 5);
-		Place(mi24, -2000, 40, 500);
+		Place(mi24, -1700, 40, -100);
+		Engine.Frames(2);
+		Assert.Contains(bunker, Heli.Enemies);
+		Place(mi24, -1600, 40, -100);
 		Engine.Frames(2);
 		Assert.DoesNotContain(bunker, Heli.Enemies);
 	}
