@@ -65,7 +65,6 @@ namespace UnityEngine
 		public void SetTextureOffset (string property, Vector2 offset) { offsets[property] = offset; }
 		public Vector2 GetTextureOffset (string property) { return offsets.GetValueOrDefault(property); }
 		public void SetTextureScale (string property, Vector2 scale) { scales[property] = scale; }
-		public Vector2 GetTextureScale (string property) { return scales.GetValueOrDefault(property, new Vector2(1, 1)); }
 	}
 
 	public class Renderer : Component

@@ -79,14 +79,15 @@ namespace UnityEngine
 		// Input as the host sets it, and as it stood last frame.
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
 		internal static bool button, lastButton, finger, lastFinger;
-		internal static Vector3 pointer, fingerAt;
+		internal static Vector3 pointer;
+		internal static Vector2 fingerAt;
 
 		public static void Key (KeyCode key, bool held) { if (held) keys.Add(key); else keys.Remove(key); }
 		/// <summary>The pointer, in GUI pixels from the top left.</summary>
 		public static void Pointer (float x, float y) { pointer = new Vector3(x, Screen.height - y, 0); }
 		public static void Button (bool held) { button = held; }
 		/// <summary>One finger down at GUI pixels from the top left.</summary>
-		public static void Touch (float x, float y) { finger = true; fingerAt = new Vector3(x, Screen.height - y, 0); }
+		public static void Touch (float x, float y) { finger = true; fingerAt = new Vector2(x, Screen.height - y); }
 		public static void Lift () { finger = false; }
 		public static void Tilt (Vector3 reading) { Input.acceleration = reading; }
 		public static void Orient (DeviceOrientation orientation) { Input.deviceOrientation = orientation; }

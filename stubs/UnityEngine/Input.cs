@@ -4,9 +4,9 @@ namespace UnityEngine
 {
 	public enum KeyCode { A, D, N, P, S, W, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Stationary, Ended }
 
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum DeviceOrientation { Unknown, Portrait, LandscapeLeft, LandscapeRight }
 
 	public struct Touch
 	{
