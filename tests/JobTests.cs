@@ -133,8 +133,11 @@ public class JobTests
 		Engine.Pointer(640, 500);
 		Engine.Button(true);
 		Assert.True(Until(() => Count(typeof(HomingMissile)) > 0, 60));
-		Assert.Same(barrels, ((HomingMissile)Object.FindObjectsOfType(typeof(HomingMissile))[0]).Target);
+		Transform homing = ((HomingMissile)Object.FindObjectsOfType(typeof(HomingMissile))[0]).transform;
 		Assert.Equal(0, Heli.NumOfHomingMissiles);
+		float off = Vector3.Angle(homing.forward, barrels.transform.position - homing.position);
+		Engine.Frames(5);
+		Assert.True(Vector3.Angle(homing.forward, barrels.transform.position - homing.position) < off - 1);
 	}
 
 	[Fact]

@@ -26,6 +26,19 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void MenuPicksTheFirstBannerNetworkAboutEightTimesInTen ()
+	{
+		int first = 0;
+		Load("MainMenu");
+		for (int i = 0; i < 200; i++) {
+			Engine.log.Clear();
+			Engine.Load("MainMenu");
+			first += Logged("AdMobAndroid.createBanner") ? 1 : 0;
+		}
+		Assert.InRange(first, 140, 180);
+	}
+
+	[Fact]
 	public void EaseStopsAtItsGoalAndLandingNeedsAFittingPadNearAndNoEnemies ()
 	{
 		GameObject mi24 = Begin("Mission02");
