@@ -63,7 +63,7 @@ public static class Program
 			Engine.Button(false);
 			break;
 		case "touch": Engine.Touch(F(w[1]), F(w[2])); break;
-		case "lift": Engine.Lift(); break;
+		case "lift": Engine.Lift(w.Length > 1 ? int.Parse(w[1]) : -1); break;
 		case "move":
 			GameObject go = GameObject.Find(w[1]);
 			if (go) {

@@ -25,6 +25,10 @@ public class JobTests
 		Engine.Frame();
 		Click(300, 545);
 		Assert.True(Logged("Application.OpenURL(http://www.freeonlinegames.com/"));
+		Load("MainMenu");
+		Screen.width = 800;
+		Engine.Frame();
+		Assert.Equal(15, Find("GUI").GetComponent<MainMenuGui>().skin.button.fontSize);
 	}
 
 	[Fact]
@@ -34,6 +38,7 @@ public class JobTests
 		Engine.Tilt(new Vector3(0, -0.3f, -0.9f));
 		Engine.Frame();
 		Assert.True(Shows("70"));
+		Assert.Equal(54, Find("GUI").GetComponent<CalibrateMenuGui>().skin.customStyles[2].fixedHeight);
 		Click(295, 575);
 		Assert.Equal(-0.25, CalibrateMenuGui.fwdAngle, 3);
 		Assert.Equal(-0.35, CalibrateMenuGui.bwdAngle, 3);
@@ -92,6 +97,31 @@ public class JobTests
 		Engine.Frames(60);
 		Engine.Lift();
 		Assert.True(Vector3.Dot(mi24.transform.position - new Vector3(x, 0, 0), mi24.transform.right) > 0);
+		// Touch 1 strafes right, touch 2 left; lifting both while touch 0 stays stops the slide.
+		Engine.Frame();
+		Engine.Touch(640, 300);
+		Engine.Touch(1100, 600);
+		Engine.Touch(130, 600);
+		Engine.Frame();
+		Engine.Lift(1);
+		Engine.Lift(2);
+		Engine.Frames(150);
+		Vector3 at = mi24.transform.position;
+		Engine.Frames(10);
+		Assert.True(Vector3.Dot(mi24.transform.position - at, mi24.transform.right) < 1);
+		Engine.Lift();
+		Engine.Frame();
+		// With two GUI events a frame, lifting the left finger leaves the right one strafing.
+		new GameObject("Repaint").AddComponent<RepaintEvent>();
+		Engine.Touch(130, 600);
+		Engine.Touch(1100, 600);
+		Engine.Frames(30);
+		Engine.Lift(0);
+		Engine.Frames(120);
+		at = mi24.transform.position;
+		Engine.Frames(10);
+		Assert.True(Vector3.Dot(mi24.transform.position - at, mi24.transform.right) > 1);
+		Engine.Lift();
 		Place(mi24, 900, 40, 0);
 		Engine.Frame();
 		Assert.Equal(500, mi24.transform.position.x, 1);
@@ -145,12 +175,17 @@ public class JobTests
 	{
 		GameObject mi24 = Begin("Mission01");
 		Character barrels = Find("Barrels").GetComponent<Character>();
+		GameObject[] parts = { new GameObject("Barrel"), new GameObject("Barrel") };
+		foreach (GameObject part in parts) {
+			part.transform.parent = barrels.transform;
+		}
 		Place(mi24, 0, 40, 120);
 		Engine.Pointer(640, 500);
 		Engine.Button(true);
 		Assert.True(Until(() => barrels.Life < 1, 120));
 		Assert.True(Until(() => !barrels, 600));
 		Assert.Equal(1, Count(typeof(Explosion)));
+		Assert.True(parts[0] && parts[1]);
 		GameObject cache = Find("MissileCache(Clone)");
 		Assert.Equal(new Vector3(0, Globals.HELICOPTER_Y, 200), cache.transform.position);
 	}
@@ -204,7 +239,7 @@ public class JobTests
 		Place(mi24, -1980, 40, -152);
 		Engine.Frame();
 		Assert.True(Shows("Press space to land!"));
-		Engine.Pointer(640, 180);
+		Click(640, 180);
 		Assert.True(Until(() => mi24.transform.position.y < 1));
 		Assert.True(Until(() => Heli.NumberOfPassengers == 6));
 		Assert.True(Until(() => mi24.transform.position.y > 39));
@@ -259,6 +294,11 @@ public class JobTests
 		Click(850, 575);
 		Assert.Equal("Mission01", Level);
 		Assert.False(old);
+		Begin("Mission01");
+		Application.platform = RuntimePlatform.Android;
+		Engine.Key(KeyCode.Escape, true);
+		Engine.Frames(30);
+		Assert.Equal(0, Time.timeScale);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -18,6 +19,8 @@ public static class Play
 		Levels.Setup();
 		Engine.Seed(7);
 		Engine.quit = false;
+		Screen.width = 1280;
+		Application.platform = RuntimePlatform.LinuxPlayer;
 		Time.timeScale = 1;
 		foreach (KeyCode key in Enum.GetValues<KeyCode>()) {
 			Engine.Key(key, false);
@@ -75,6 +78,18 @@ public static class Play
 	public static bool Logged (string text) { return Engine.log.Exists(l => l.Contains(text)); }
 	public static int Count (Type type) { return Object.FindObjectsOfType(type).Length; }
 	public static string Level { get { return Application.loadedLevelName; } }
+
+	/// <summary>
+	/// Runs the helicopter's OnGUI once more in each frame, as the engine does for each GUI event
+	/// (layout, then repaint).
+	/// </summary>
+	public class RepaintEvent : MonoBehaviour
+	{
+		void OnGUI ()
+		{
+			typeof(HelicopterController).GetMethod("OnGUI", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Heli, null);
+		}
+	}
 
 	public static void Place (GameObject go, float x, float y, float z)
 	{

@@ -66,7 +66,7 @@ public class RuleTests
 		Heli.NumberOfPassengers = 6;
 		Engine.Frame();
 		Place(mi24, -106, 40, -300);
-		Engine.Pointer(640, 180);
+		Click(640, 180);
 		Assert.True(Until(() => mi24.transform.position.y < 1));
 		Assert.True(Until(() => Object.FindObjectsOfType(typeof(Hostage)).Length > 0 && ((Hostage)Object.FindObjectsOfType(typeof(Hostage))[6]).transform.position.y > -50));
 		Assert.True(Until(() => Heli.NumberOfPassengers == 0));

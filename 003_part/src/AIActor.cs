@@ -233,6 +233,8 @@ public class AIActor : MonoBehaviour
 	void OnDrawGizmos()
 	{
 		Gizmos.color = Color.red;
+		// Locals, so drawing leaves the actor's own path and destination as they are.
+		Vector3 goTo = this.goTo;
 		if (target) {
 			goTo = target.transform.position;
 			goTo.y = 1;
@@ -243,7 +245,7 @@ public class AIActor : MonoBehaviour
 			master = GameObject.FindWithTag("WaypointMaster").GetComponent<AIWaypointMaster>();
 		} 
 		
-		path = master.FindPath(transform.position, goTo);
+		List<Vector3> path = master.FindPath(transform.position, goTo);
 		
 		//Draw path
 		for (int i = 0; i < path.Count - 1; i++) {

@@ -32,7 +32,7 @@ public class Barrels : Enemy {
 	// Called when enemy is destroyed while playing game. Removes enemy gameobject from HelicopterController's enemy list.
 	public override void OnDestroy()
 	{
-		for (int i =0; i < transform.childCount; i++) {
+		for (int i = transform.childCount - 1; i >= 0; i--) {
 			transform.GetChild(i).parent = transform.parent;
 		}
 		base.OnDestroy();

@@ -76,10 +76,11 @@ public class CalibrateMenuGui : MonoBehaviour {
 		
 		Rect _scaleRect = resizeGUI(new Rect(1, 1, 1, 1));
 		// Heights and widths are reset to 54 before scaling for the same reason as the font sizes;
-		// scaling uses the x factor, which is zero for the 1x1 rect's origin.
+		// scaling uses the 1x1 rect's x, which is the same width factor.
 		skin.customStyles[3].fixedWidth = 54;
 		skin.customStyles[3].fixedHeight = 54;
 		skin.customStyles[2].fixedWidth = 54;
+		skin.customStyles[2].fixedHeight = 54;
 		skin.customStyles[3].fixedWidth *= _scaleRect.x;
 		skin.customStyles[3].fixedHeight *= _scaleRect.x;
 		skin.customStyles[2].fixedHeight *= _scaleRect.x;
@@ -167,6 +168,7 @@ public class CalibrateMenuGui : MonoBehaviour {
 		if (qualityLow.Click()) {
 			setLow();
         }
+		qualityHigh.Over();
 		if (qualityHigh.Click()) {
 			setHigh();
         }

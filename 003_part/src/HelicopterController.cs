@@ -113,6 +113,8 @@ public class HelicopterController : MonoBehaviour
 	protected int whichStrafe1 = -1;
 	protected int whichStrafe2 = -1;
 	protected int whichSwitch = -1;
+	// OnGUI runs once for each GUI event; the touches are read on the first run of each frame.
+	protected int touchFrame = -1;
 
 	protected int butPressed;
 
@@ -247,8 +249,9 @@ public class HelicopterController : MonoBehaviour
 			
 		// Each button remembers the index of the touch that pressed it. When an earlier touch
 		// ends, the later indices shift down by one, so the stored indices are decremented to keep
-		// pointing at the same finger.
-		for (int i = 0; i < Input.touchCount; ++i) {
+		// pointing at the same finger. The touches are walked from the last, so an index is
+		// decremented only after its own touch has been read this frame.
+		for (int i = Input.touchCount - 1; i >= 0 && touchFrame != Time.frameCount; --i) {
 			
 			Touch touch = Input.GetTouch (i);
 			
@@ -276,39 +279,39 @@ public class HelicopterController : MonoBehaviour
 				if (whichStrafe1 == i) {
 					q = false;
 					whichStrafe1 = -1;
-					// The decrement uses > 0, not > -1, so an index of 0 or -1 (free) is never
-					// changed.
-					if (whichStrafe2 > 0) {
+					// Only indices above the ended touch shift; a lower one or -1 (free) is never
+					// changed. One button holds a touch, so the else keeps a shifted index from
+					// being taken for the ended touch too.
+					if (whichStrafe2 > i) {
 						whichStrafe2--;
 					}
 
-					if (whichSwitch > 0) {
+					if (whichSwitch > i) {
 						whichSwitch--;
 					}
-				}
-				if (whichStrafe2 == i) {
+				} else if (whichStrafe2 == i) {
 					e = false;
 					whichStrafe2 = -1;
-					if (whichStrafe1 > 0) {
+					if (whichStrafe1 > i) {
 						whichStrafe1--;
 					}
-					if (whichSwitch > 0) {
+					if (whichSwitch > i) {
 						whichSwitch--;
 					}
-				}
-				if (whichSwitch == i) {
+				} else if (whichSwitch == i) {
 					switchEnabled = true;
 					tSwitch = false;					
 					whichSwitch = -1;
-					if (whichStrafe2 > 0) {
+					if (whichStrafe2 > i) {
 						whichStrafe2--;
 					}
-					if (whichStrafe1 > 0) {
+					if (whichStrafe1 > i) {
 						whichStrafe1--;
 					}
 				}
 			}
 		}
+		touchFrame = Time.frameCount;
 		
 		// With no fingers down, every button is released. This recovers from an Ended phase that
 		// was missed between GUI calls.
@@ -435,10 +438,10 @@ public class HelicopterController : MonoBehaviour
 				leftMouseButton = false;
 			}
 			
-			// Landing requires CanLand, which already requires no enemies, a nearby helipad that
-			// matches the passenger state, and no landing in progress. The first helipad found in
-			// range becomes the landing target.
-			if (landTextRect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && CanLand == true) {
+			// Landing takes a press on the prompt and CanLand, which already requires no enemies, a
+			// nearby helipad that matches the passenger state, and no landing in progress. The first
+			// helipad found in range becomes the landing target.
+			if (Input.GetMouseButton (0) && landTextRect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && CanLand == true) {
 				// The collider is disabled for the whole landing and takeoff and is re-enabled
 				// only once cruise height is reached again.
 				this.collider.enabled = false;

@@ -155,9 +155,11 @@ public class Helipad : MonoBehaviour
 		get {
 			return numberOfSoldiers;
 		}
-		// Earlier soldier objects are not destroyed here; new ones are instantiated for the new
-		// count.
+		// Earlier soldier objects are destroyed here; new ones are instantiated for the new count.
 		set {
+			for (int i = 0 ; i < hostages.Length ; i++) {
+				Destroy(hostages[i]);
+			}
 			numberOfSoldiers = value;
 			
 			hostages = new GameObject[numberOfSoldiers];

@@ -211,9 +211,9 @@ public class InGameGUI : MonoBehaviour {
 	
         // Listen for physical back button/Escape key press event to start the game pausing monitoring
     	if (mission.Started && !mission.FadingIn && !mission.FadingOut) {
-    		// On Android, GetKey fires every frame while the key is held, so a long press toggles
-    		// repeatedly.
-    		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P) || (Input.GetKey(KeyCode.Escape) && (Application.platform == RuntimePlatform.Android))) {
+    		// On Android the back button arrives as Escape; a press held for several frames toggles
+    		// once, on the frame it goes down.
+    		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P) || (Input.GetKeyDown(KeyCode.Escape) && (Application.platform == RuntimePlatform.Android))) {
 			    // Toggles direction only; the ramp in Update performs the actual pause or resume.
 			    pausing = (pausing == unpauseSpeed) ? pauseSpeed : unpauseSpeed;
 		    }

@@ -98,7 +98,7 @@ public class MainMenuGui : MonoBehaviour
 		startSurvival = new Button(resizeGUI(new Rect(position.x, position.y + 2f * distance + 2f * size.y, size.x, size.y)), "START SURVIVAL MODE", skin.button, clickSound, hoverSound);
 		playMoreGames = new Button(resizeGUI(new Rect(position.x, position.y + 3f * distance + 3f * size.y, size.x, size.y)), "PLAY MORE GAMES", skin.button, clickSound, hoverSound);
 		rect = resizeGUI(new Rect(1f, 1f, 1f, 1f));
-		skin.button.fontSize = skin.button.fontSize * (int)rect.width;
+		skin.button.fontSize = (int)(25 * rect.width);
 	}
 
 	/// <summary>

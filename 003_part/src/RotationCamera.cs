@@ -16,8 +16,9 @@ public class RotationCamera : MonoBehaviour {
 		// Get constant values
 		distance = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), 
 											new Vector2(target.transform.position.x, target.transform.position.z));
-		angle = Mathf.Rad2Deg*Vector2.Angle(new Vector2(transform.position.x, transform.position.z), 
-												new Vector2(target.transform.position.x, target.transform.position.z));
+		// The orbit angle in radians at which Update puts the camera where it stands now.
+		angle = Mathf.Atan2(target.transform.position.z - transform.position.z, 
+												target.transform.position.x - transform.position.x);
 		Debug.Log(angle);
 	}
 	

@@ -31,7 +31,7 @@ namespace UnityEngine
 		static List<Routine> routines = new List<Routine>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-		static int frameCount;
+		internal static int frameCount;
 
 		/// <summary>The layer table of the project settings: name to number.</summary>
 		public static Dictionary<string, int> layers = new Dictionary<string, int>();
@@ -78,17 +78,28 @@ namespace UnityEngine
 
 		// Input as the host sets it, and as it stood last frame.
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
-		internal static bool button, lastButton, finger, lastFinger;
+		internal static bool button, lastButton;
 		internal static Vector3 pointer;
-		internal static Vector2 fingerAt;
+		/// <summary>A finger on the screen: where, whether it is down now and whether it was last frame.</summary>
+		internal class Finger
+		{
+			public Vector2 at;
+			public bool down, was;
+		}
+		/// <summary>The touches in index order: fingers down, and those lifted this frame.</summary>
+		internal static List<Finger> fingers = new List<Finger>();
 
 		public static void Key (KeyCode key, bool held) { if (held) keys.Add(key); else keys.Remove(key); }
 		/// <summary>The pointer, in GUI pixels from the top left.</summary>
 		public static void Pointer (float x, float y) { pointer = new Vector3(x, Screen.height - y, 0); }
 		public static void Button (bool held) { button = held; }
-		/// <summary>One finger down at GUI pixels from the top left.</summary>
-		public static void Touch (float x, float y) { finger = true; fingerAt = new Vector2(x, Screen.height - y); }
-		public static void Lift () { finger = false; }
+		/// <summary>One more finger down at GUI pixels from the top left.</summary>
+		public static void Touch (float x, float y) { fingers.Add(new Finger { at = new Vector2(x, Screen.height - y), down = true }); }
+		/// <summary>Lifts the finger of that touch index, or every finger.</summary>
+		public static void Lift (int index = -1)
+		{
+			for (int i = 0; i < fingers.Count; i++) if (index < 0 || i == index) fingers[i].down = false;
+		}
 		public static void Tilt (Vector3 reading) { Input.acceleration = reading; }
 		public static void Orient (DeviceOrientation orientation) { Input.deviceOrientation = orientation; }
 
@@ -119,7 +130,8 @@ namespace UnityEngine
 			if (pendingLevel != null) Load(pendingLevel);
 			lastKeys = new HashSet<KeyCode>(keys);
 			lastButton = button;
-			lastFinger = finger;
+			fingers.RemoveAll(f => !f.down);
+			foreach (Finger f in fingers) f.was = true;
 			frameCount++;
 			Time.time += Time.deltaTime;
 			Time.deltaTime = Time.smoothDeltaTime = frameStep * Time.timeScale;

@@ -26,13 +26,14 @@ namespace UnityEngine
 		public static bool GetKeyUp (KeyCode key) { return !Engine.keys.Contains(key) && Engine.lastKeys.Contains(key); }
 		public static bool GetMouseButton (int button) { return button == 0 && Engine.button; }
 
-		/// <summary>The one finger, still counted on the frame it is lifted.</summary>
-		public static int touchCount { get { return Engine.finger || Engine.lastFinger ? 1 : 0; } }
+		/// <summary>The fingers down, each still counted on the frame it is lifted.</summary>
+		public static int touchCount { get { return Engine.fingers.Count; } }
 
 		public static Touch GetTouch (int index)
 		{
-			TouchPhase phase = !Engine.finger ? TouchPhase.Ended : Engine.lastFinger ? TouchPhase.Stationary : TouchPhase.Began;
-			return new Touch { position = Engine.fingerAt, phase = phase };
+			Engine.Finger finger = Engine.fingers[index];
+			TouchPhase phase = !finger.down ? TouchPhase.Ended : finger.was ? TouchPhase.Stationary : TouchPhase.Began;
+			return new Touch { position = finger.at, phase = phase };
 		}
 	}
 
@@ -55,6 +56,7 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get; internal set; } = 1 / 60f;
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get { return 0.02f; } }
+		public static int frameCount { get { return Engine.frameCount; } }
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, Android }
@@ -62,7 +64,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		/// <summary>A desktop unless the host says otherwise.</summary>
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
 		/// <summary>Loads the level at the end of the frame.</summary>
 		public static void LoadLevel (string name) { Engine.pendingLevel = name; }
