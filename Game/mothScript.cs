@@ -1,33 +1,10 @@
 using System;
 
 [Serializable]
-public partial class blobScript : UnityEngine.MonoBehaviour {
-    public blobScript () {}
-    public virtual void Start () {
-        this.Heli = UnityEngine.GameObject.Find("MI24");
-    }
-    public virtual void Update () {
-        // Unity's object bool check skips all following when "MI24" was not found or was
-        // destroyed.
-        if (this.Heli) {
-            float y = (this.Heli.transform.eulerAngles.y + 10);
-            var angles = this.transform.eulerAngles;
-            angles.y = y;
-            this.transform.eulerAngles = angles;
-            this.transform.position = this.Heli.transform.position;
-            // The 50-unit lift is applied after copying the helicopter position, so the heli's
-            // height is included.
-            float y_1 = (this.transform.position.y + 50);
-            var position = this.transform.position;
-            position.y = y_1;
-            this.transform.position = position;
-        }
-    }
-    public virtual void Main () {
-    }
-}
-[Serializable]
-public partial class mothScript : UnityEngine.MonoBehaviour {
+public class mothScript : UnityEngine.MonoBehaviour {
+    public int uvAnimationTileX;
+    public int uvAnimationTileY;
+    public float framesPerSecond;
     public mothScript () {
         this.uvAnimationTileX = 5;
         this.uvAnimationTileY = 3;
