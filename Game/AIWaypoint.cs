@@ -8,9 +8,10 @@ public class AIWaypoint
 	/// </summary>
 	static int ids = 0;
 	public int id = ids++;
-	public float af;
-	public float ag;
-	public float ah;
+	// Path search scores: g is the cost from the start, h the straight distance left, f = g + h.
+	public float f;
+	public float g;
+	public float h;
 	public Vector3 position;
 	public AIWaypoint parent;
 	public List<AIWaypoint> neighbours = new List<AIWaypoint>();

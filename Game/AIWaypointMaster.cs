@@ -67,11 +67,11 @@ public class AIWaypointMaster : MonoBehaviour
 		    waypInst.parent = null;
 		}
 		
-		// The start is a fresh node outside waypoints with ag 0. It still uses up an id from the
+		// The start is a fresh node outside waypoints with g 0. It still uses up an id from the
 		// static counter.
 		AIWaypoint startPoint = new AIWaypoint();
-		startPoint.ah = Vector3.Distance(start, destination);
-		startPoint.af = startPoint.ah;
+		startPoint.h = Vector3.Distance(start, destination);
+		startPoint.f = startPoint.h;
 		startPoint.position = start;
 		opendList.Add(startPoint);
 		
@@ -86,13 +86,13 @@ public class AIWaypointMaster : MonoBehaviour
 		}
 		
 		while (opendList.Count != 0) {
-			// This is a linear scan for the lowest af. On ties the earliest entry wins.
-			float minimal = opendList[0].af;
+			// This is a linear scan for the lowest f. On ties the earliest entry wins.
+			float minimal = opendList[0].f;
 			int min = 0;
 			
 			for (int i = 0; i < opendList.Count; i++) {
-				if (opendList[i].af < minimal) {
-					minimal = opendList[i].af;
+				if (opendList[i].f < minimal) {
+					minimal = opendList[i].f;
 					min = i;
 				}
 			}
@@ -118,30 +118,30 @@ public class AIWaypointMaster : MonoBehaviour
 							float t = Vector3.Distance(closedList[closedList.Count - 1].position, child.position);
 								// A cheaper route through the node just closed replaces the
 								// child's parent and scores.
-								if (closedList[closedList.Count - 1].ag + t < child.ag) {
+								if (closedList[closedList.Count - 1].g + t < child.g) {
 									child.parent = closedList[closedList.Count - 1];
-									child.ag = closedList[closedList.Count - 1].ag + t;
-									child.ah = Vector3.Distance(child.position, destination);
-									child.af = child.ag + child.ah;
+									child.g = closedList[closedList.Count - 1].g + t;
+									child.h = Vector3.Distance(child.position, destination);
+									child.f = child.g + child.h;
 								}
 						}
 					}
 					if (inclosedList == 0) {
 						child.parent = closedList[closedList.Count - 1];
-						child.ag = closedList[closedList.Count - 1].ag + Vector3.Distance(closedList[closedList.Count - 1].position, child.position); 
-						child.ah = Vector3.Distance(child.position, destination);
-						child.af = child.ag + child.ah;
+						child.g = closedList[closedList.Count - 1].g + Vector3.Distance(closedList[closedList.Count - 1].position, child.position); 
+						child.h = Vector3.Distance(child.position, destination);
+						child.f = child.g + child.h;
 						opendList.Add(child);
 					}
 					heading = destination - child.position;		
 					heading.Normalize();		
-					// Among the nodes seen, the one with the lowest af that has a clear ray to the
+					// Among the nodes seen, the one with the lowest f that has a clear ray to the
 					// destination becomes the final waypoint. The search only ends when the open
 					// list empties.
 					if (!Physics.Raycast(child.position, heading, Vector3.Distance(child.position, destination), IgnoreLayerMask)) {
 						if (oldNeighbour == null) {
 							oldNeighbour = child;
-						} else if (child.af < oldNeighbour.af) {
+						} else if (child.f < oldNeighbour.f) {
 							oldNeighbour = child;
 						}
 					}

@@ -31,7 +31,7 @@ public class CalibrateMenuGui : MonoBehaviour {
     protected Button qualityLow;
     protected Button qualityHigh;
     
-	protected float val1 = 100;
+	protected float sliderValue = 100;
     protected float nativeHorizontalResolution;
     protected float nativeVerticalResolution;
 	protected bool angleLocked;
@@ -145,17 +145,17 @@ public class CalibrateMenuGui : MonoBehaviour {
 		if (!angleLocked) {
 			// Accelerometer y from -1 to 0 maps to 0..100 for the slider, e.g. -0.4 gives 60;
 			// values beyond that range are clamped below.
-			val1 = Input.acceleration.y*100 + 100;
+			sliderValue = Input.acceleration.y*100 + 100;
 		}
-		if (val1 < 0) {
-			val1 = 0;
+		if (sliderValue < 0) {
+			sliderValue = 0;
 		}
-		if (val1 > 100) {
-			val1 = 100;
+		if (sliderValue > 100) {
+			sliderValue = 100;
 		}
 		
 		// The slider is drawn inverted (top 100, bottom 0) so tilting forward raises the thumb.
-		val1 = GUI.VerticalSlider(resizeGUI(new Rect(600, 220, 85, 400)), val1, 100, 0, "Slider1", "Slider1Thumb");
+		sliderValue = GUI.VerticalSlider(resizeGUI(new Rect(600, 220, 85, 400)), sliderValue, 100, 0, "Slider1", "Slider1Thumb");
 		
 		setAngle.Over();
 		// The Click handler replaces the button with a different style, so the next frame draws

@@ -406,19 +406,19 @@ public class HelicopterController : MonoBehaviour
 				}
 			}
 		
-			// who is false when every touch on screen is one of the button touches. A strafe or
-			// switch press then never also fires or changes the weapon.
-			bool who = true;
+			// freeTouch is false when every touch on screen is one of the button touches. A strafe
+			// or switch press then never also fires or changes the weapon.
+			bool freeTouch = true;
 			if (Input.touchCount == 1 && butPressed > 0) {
-				who = false;
+				freeTouch = false;
 			}
 			if (Input.touchCount == 2 && butPressed > 1) {
-				who = false;
+				freeTouch = false;
 			}
 
 
 			
-			if (Input.GetMouseButton (0) && who) {			
+			if (Input.GetMouseButton (0) && freeTouch) {			
 				// Mouse y counts from the bottom while GUI rects count from the top, hence
 				// Screen.height - y. Selecting a weapon preloads fireTime with one interval, so
 				// the first shot goes off on the next fire frame.

@@ -89,7 +89,7 @@ public class Mission01 : Mission
 			// Also advances if every tank is already destroyed, so the player cannot get stuck.
 			if ((helicopter.GetComponent<HelicopterController>().NumOfHomingMissiles > 0 &&
 				helicopter.GetComponent<HelicopterController>().Weapon == 2) || 
-				BarrelsDestroyed) {
+				AbandonedTanksDestroyed) {
 			
 				objective = 6;
 				
@@ -110,10 +110,9 @@ public class Mission01 : Mission
 	}
 	
 	/// <summary>
-	/// Despite the name, this is true when every abandoned tank is destroyed; an empty array also
-	/// gives true.
+	/// True when every abandoned tank is destroyed; an empty array also gives true.
 	/// </summary>
-	public bool BarrelsDestroyed {
+	public bool AbandonedTanksDestroyed {
 		get {
 			foreach (GameObject abandonedTank in abandonedTanks) {
 				if (abandonedTank != null) {
