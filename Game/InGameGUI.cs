@@ -187,7 +187,7 @@ public class InGameGUI : MonoBehaviour {
         if (blobShadowProjector) {
 			DestroyImmediate(blobShadowProjector);
 		}
-        object[] drawing = (object[])FindObjectsOfType(typeof(GameObject));
+        object[] drawing = FindObjectsOfType(typeof(GameObject));
         for (int i = 0; i < drawing.Length; i++) {
 			if (((GameObject)drawing[i]).layer == 17) {
 				DestroyImmediate((GameObject)drawing[i]);
@@ -262,8 +262,8 @@ public class InGameGUI : MonoBehaviour {
 				    dirRoto *= ((radarRect.width / 2) - 2);
 
 				    // Set the the marker position as appropriate
-				    float xCorrection = dirRoto.x * ((float)distance / (float)Globals.ALERT_RANGE);
-				    float yCorrection = dirRoto.y * ((float)distance / (float)Globals.ALERT_RANGE);
+				    float xCorrection = dirRoto.x * (distance / Globals.ALERT_RANGE);
+				    float yCorrection = dirRoto.y * (distance / Globals.ALERT_RANGE);
 				    float x = xCorrection + radarRect.x + radarRect.width / 2f;
 				    float y = yCorrection + radarRect.y + radarRect.height / 2f;
 				    // Draw the mark
@@ -283,8 +283,8 @@ public class InGameGUI : MonoBehaviour {
 		    Vector2 dirRotoTarget = new Vector2(dirTarget.x * Mathf.Sin(phiTarget) - dirTarget.y* Mathf.Cos(phiTarget), dirTarget.x * Mathf.Cos(phiTarget) + dirTarget.y * Mathf.Sin(phiTarget));
 		    dirRotoTarget *= ((radarRect.width / 2) - 2);
 		    // Clamping to ALERT_RANGE pins a far objective to the rim instead of hiding it.
-		    float xCorrectionTarget = dirRotoTarget.x * ((float)Mathf.Min(distanceTarget, Globals.ALERT_RANGE) / (float)Globals.ALERT_RANGE);
-		    float yCorrectionTarget = dirRotoTarget.y * ((float)Mathf.Min(distanceTarget, Globals.ALERT_RANGE) / (float)Globals.ALERT_RANGE);
+		    float xCorrectionTarget = dirRotoTarget.x * (Mathf.Min(distanceTarget, Globals.ALERT_RANGE) / Globals.ALERT_RANGE);
+		    float yCorrectionTarget = dirRotoTarget.y * (Mathf.Min(distanceTarget, Globals.ALERT_RANGE) / Globals.ALERT_RANGE);
 		    float xTarget = xCorrectionTarget + radarRect.x + radarRect.width / 2f;
 		    float yTarget = yCorrectionTarget + radarRect.y + radarRect.height / 2f;
             // Manual correction for alignment

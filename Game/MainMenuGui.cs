@@ -69,16 +69,15 @@ public class MainMenuGui : MonoBehaviour
 		// 25 becomes 37 after truncation.
 		Rect rect = resizeGUI(new Rect(1f, 1f, 1f, 1f));
 		skin.button.fontSize = 25;
-		float num = (float)skin.button.fontSize;
-		num *= rect.width;
-		skin.button.fontSize = (int)num;
+		float fontButtonSize = skin.button.fontSize;
+		fontButtonSize *= rect.width;
+		skin.button.fontSize = (int)fontButtonSize;
 		startGame = true;
 		position.x = 50f;
 		position.y = 230f;
 		AudioSource[] components = GetComponents<AudioSource>();
 		int i = 0;
-		int num2 = components.Length;
-		while (i < num2)
+		while (i < components.Length)
 		{
 			AudioSource audioSource = components[i];
 			// Clips are matched by exact name. A source with no clip throws here, and an unmatched
@@ -107,15 +106,13 @@ public class MainMenuGui : MonoBehaviour
 	/// </summary>
 	private Rect resizeGUI(Rect _rect)
 	{
-		Rect result;
-		float num = _rect.width / 1280f;
-		float num2 = num * (float)DisplayMetricsAndroid.WidthPixels;
-		float num3 = _rect.height / 760f;
-		float num4 = num3 * (float)DisplayMetricsAndroid.HeightPixels;
-		float num5 = _rect.x / 1280f * (float)DisplayMetricsAndroid.WidthPixels;
-		float num6 = _rect.y / 760f * (float)DisplayMetricsAndroid.HeightPixels;
-		result = new Rect(num5, num6, num2, num4);
-		return result;
+		float sx = _rect.width / 1280f;
+		float rw = sx * DisplayMetricsAndroid.WidthPixels;
+		float sy = _rect.height / 760f;
+		float rh = sy * DisplayMetricsAndroid.HeightPixels;
+		float rx = _rect.x / 1280f * DisplayMetricsAndroid.WidthPixels;
+		float ry = _rect.y / 760f * DisplayMetricsAndroid.HeightPixels;
+		return new Rect(rx, ry, rw, rh);
 	}
 
 	private void onAPIReady(bool success)

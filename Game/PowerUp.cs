@@ -20,7 +20,7 @@ public class PowerUp : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Check for instance
-		if((bool)user)
+		if(user)
 		{
 			// Get distance
 			if(Vector2.Distance(new Vector2(user.transform.position.x, user.transform.position.z), new Vector2(transform.position.x, transform.position.z))<30.0f)

@@ -26,15 +26,14 @@ public class WinGUI : MonoBehaviour
 		// scaling rather than read back.
 		skin.button.fontSize = 25;
 		Rect rect = resizeGUI(new Rect(1f, 1f, 1f, 1f));
-		float num = (float)skin.button.fontSize;
-		num *= rect.width;
-		skin.button.fontSize = (int)num;
-		position.x = (float)(Screen.width / 2) - size.x / 2f;
-		position.y = (float)Screen.height - 80f - size.y;
+		float fontButtonSize = skin.button.fontSize;
+		fontButtonSize *= rect.width;
+		skin.button.fontSize = (int)fontButtonSize;
+		position.x = Screen.width / 2 - size.x / 2f;
+		position.y = Screen.height - 80f - size.y;
 		AudioSource[] components = GetComponents<AudioSource>();
 		int i = 0;
-		int num2 = components.Length;
-		while (i < num2)
+		while (i < components.Length)
 		{
 			AudioSource audioSource = components[i];
 			if (audioSource.clip.name == "ButtonClick")
@@ -67,14 +66,12 @@ public class WinGUI : MonoBehaviour
 
 	private Rect resizeGUI(Rect _rect)
 	{
-		Rect result;
-		float num = _rect.width / 1280f;
-		float num2 = num * (float)DisplayMetricsAndroid.WidthPixels;
-		float num3 = _rect.height / 760f;
-		float num4 = num3 * (float)DisplayMetricsAndroid.HeightPixels;
-		float num5 = _rect.x / 1280f * (float)DisplayMetricsAndroid.WidthPixels;
-		float num6 = _rect.y / 760f * (float)DisplayMetricsAndroid.HeightPixels;
-		result = new Rect(num5, num6, num2, num4);
-		return result;
+		float sx = _rect.width / 1280f;
+		float rw = sx * DisplayMetricsAndroid.WidthPixels;
+		float sy = _rect.height / 760f;
+		float rh = sy * DisplayMetricsAndroid.HeightPixels;
+		float rx = _rect.x / 1280f * DisplayMetricsAndroid.WidthPixels;
+		float ry = _rect.y / 760f * DisplayMetricsAndroid.HeightPixels;
+		return new Rect(rx, ry, rw, rh);
 	}
 }
