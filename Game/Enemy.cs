@@ -55,9 +55,9 @@ public class Enemy : MonoBehaviour {
 			
 			if(alerted)
 			{
-				// 57.29578 turns radians into degrees. Atan2(dx, dz) gives yaw with 0 along +Z,
+				// Rad2Deg turns radians into degrees. Atan2(dx, dz) gives yaw with 0 along +Z,
 				// shifted into 0–360 like eulerAngles.y. A target due +X gives 90.
-				float angle = 57.29578f * Mathf.Atan2(enemy.transform.position.x - transform.position.x, enemy.transform.position.z - transform.position.z);
+				float angle = Mathf.Rad2Deg * Mathf.Atan2(enemy.transform.position.x - transform.position.x, enemy.transform.position.z - transform.position.z);
 				
 				if(angle < 0)
 					angle += 360;

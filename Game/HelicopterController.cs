@@ -556,12 +556,12 @@ public class HelicopterController : MonoBehaviour
 			// Apply the rotation and movement
 			this.transform.eulerAngles = rotation;
 			
-			// Yaw is converted to radians with 0.0174532925 (pi/180). The +pi/2 and +pi phase
+			// Yaw is converted to radians with Mathf.Deg2Rad. The +pi/2 and +pi phase
 			// offsets give the forward and sideways axes in world space.
-			this.transform.Translate (movement.x * Time.smoothDeltaTime * -Mathf.Cos (0.0174532925f * rotation.y + 1.5707964f), 0.0f, 
-                                  movement.x * Time.smoothDeltaTime * Mathf.Sin  (0.0174532925f * rotation.y + 1.5707964f), Space.World);
-			this.transform.Translate (movement.y * Time.smoothDeltaTime * -Mathf.Cos (0.0174532925f * rotation.y + 3.1415927f), 0.0f, 
-                                  movement.y * Time.smoothDeltaTime * Mathf.Sin  (0.0174532925f * rotation.y + 3.1415927f), Space.World);
+			this.transform.Translate (movement.x * Time.smoothDeltaTime * -Mathf.Cos (Mathf.Deg2Rad * rotation.y + 1.5707964f), 0.0f, 
+                                  movement.x * Time.smoothDeltaTime * Mathf.Sin  (Mathf.Deg2Rad * rotation.y + 1.5707964f), Space.World);
+			this.transform.Translate (movement.y * Time.smoothDeltaTime * -Mathf.Cos (Mathf.Deg2Rad * rotation.y + Mathf.PI), 0.0f, 
+                                  movement.y * Time.smoothDeltaTime * Mathf.Sin  (Mathf.Deg2Rad * rotation.y + Mathf.PI), Space.World);
 			
 			Vector2 tmp = new Vector2 (this.transform.position.x, this.transform.position.z);
 			// The position is clamped into mission.Boundaries, where the Rect's y range bounds
@@ -598,8 +598,8 @@ public class HelicopterController : MonoBehaviour
 				foreach (GameObject _enemy in enemies) {
 					Vector3 direction = this.transform.position - _enemy.transform.position;
 					float horizontalAngle = Vector3.Angle (
-						                     new Vector3 (-Mathf.Cos (0.0174532925f * this.transform.eulerAngles.y + 1.5707964f), 0.0f, 
-						Mathf.Sin (0.0174532925f * this.transform.eulerAngles.y + 1.5707964f)), direction);
+						                     new Vector3 (-Mathf.Cos (Mathf.Deg2Rad * this.transform.eulerAngles.y + 1.5707964f), 0.0f, 
+						Mathf.Sin (Mathf.Deg2Rad * this.transform.eulerAngles.y + 1.5707964f)), direction);
 					float distance = Vector3.Distance (this.transform.position, _enemy.transform.position);
 
 					if (Mathf.Abs (horizontalAngle) > 150.0f && distance < Globals.ALERT_RANGE && minDistance > distance) {
@@ -613,8 +613,8 @@ public class HelicopterController : MonoBehaviour
 				foreach (GameObject _enemy in enemies) {
 					Vector3 direction = this.transform.position - _enemy.transform.position;
 					float horizontalAngle = Vector3.Angle (
-						                     new Vector3 (-Mathf.Cos (0.0174532925f * this.transform.eulerAngles.y + 1.5707964f), 0.0f, 
-						Mathf.Sin (0.0174532925f * this.transform.eulerAngles.y + 1.5707964f)), direction);
+						                     new Vector3 (-Mathf.Cos (Mathf.Deg2Rad * this.transform.eulerAngles.y + 1.5707964f), 0.0f, 
+						Mathf.Sin (Mathf.Deg2Rad * this.transform.eulerAngles.y + 1.5707964f)), direction);
 					float distance = Vector3.Distance (this.transform.position, _enemy.transform.position);
 					
 					if (Mathf.Abs (horizontalAngle) > 150.0f && distance < Globals.ALERT_RANGE && 
